@@ -1,0 +1,7 @@
+namespace Rendario.Services.Email
+{
+    public interface IEmailDispatcher
+    {
+        void SendMail(MailMessage message, MailHostInfo host, Credentials credentials, Attachment[] attachments);
+    }
+}
